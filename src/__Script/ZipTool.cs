@@ -1,0 +1,6 @@
+public class ZipTool
+{
+    public static void UnZip(string sourcePath,string targetDirPath)
+    {
+    }
+}
