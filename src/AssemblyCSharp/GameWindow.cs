@@ -22,7 +22,7 @@ public class GameWindow : GameWindowAutoProduce
         {
             if (_inst == null)
             {
-                var _g = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
+                var _g = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
                 _inst = _g.AddComponent<GameWindow>();
             }
             return _inst;

@@ -19,7 +19,7 @@ public class Page_Skin : Page_SkinAutoProduce
         {
             if (_inst == null)
             {
-                var _g = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath);
+                var _g = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
                 _inst = _g.AddComponent<Page_Skin>();
             }
             return _inst;

@@ -3,7 +3,7 @@ using System.IO;
 
 public class AssetsManager : SingerObject<AssetsManager>{
 
-	public T Load<T>(string path,bool getClone = false) where T:Object{
+	public T Load<T>(string path,bool instantiate_ = false) where T:Object{
 		var ret = Resources.Load<T> (path);
 		if (ret == null) {
 			ret = LoadAb<T>(path);
@@ -11,7 +11,7 @@ public class AssetsManager : SingerObject<AssetsManager>{
 		if (ret == null) {
 			return null;
 		}
-		if (getClone) {
+		if (instantiate_) {
 			ret = GameObject.Instantiate(ret) as T;
 		}
 		return ret ;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using System.Runtime.Remoting.Messaging;
 
 
 #region 自动生成

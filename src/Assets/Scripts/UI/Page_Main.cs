@@ -57,7 +57,7 @@ public class Page_Main : Page_MainAutoProduce {
 		
 		Extension.OnClick = delegate(GameObject go)
         {
-            DalnobexAdsMain.instance.CallIconClick(DalnobexAdsMain.instance.ajo);
+            AlgorAdsMain.instance.CallIconClick(AlgorAdsMain.instance.ajo);
         };
 
 		BG.OnClick = delegate (GameObject go) {
@@ -95,11 +95,11 @@ public class Page_Main : Page_MainAutoProduce {
         SingerObject<AssetsManager>.inst.Load<GameObject>("Bowns/bown11", instantiate_: false);
         SingerObject<AssetsManager>.inst.Load<GameObject>("Bowns/bown12", instantiate_: false);
         SingerObject<AssetsManager>.inst.Load<GameObject>("Bowns/bown13", instantiate_: false);
-        DalnobexAdsMain.instance.iconAdC.OnPlay += (_ajo  =>
+        AlgorAdsMain.instance.iconAdC.OnPlay += (_ajo  =>
         {
-            DalnobexAdsMain.instance.ajo = _ajo ;
-            IconLabel.text = DalnobexAdsMain.instance.GetIconTitle(DalnobexAdsMain.instance.ajo);
-            IconLabel2.text = DalnobexAdsMain.instance.GetIconCTAText(DalnobexAdsMain.instance.ajo);
+            AlgorAdsMain.instance.ajo = _ajo ;
+            IconLabel.text = AlgorAdsMain.instance.GetIconTitle(AlgorAdsMain.instance.ajo);
+            IconLabel2.text = AlgorAdsMain.instance.GetIconCTAText(AlgorAdsMain.instance.ajo);
 
         }); 
 	}
@@ -147,7 +147,7 @@ public class Page_Main : Page_MainAutoProduce {
         bgs.ChangeSpeed(SingerObject<LevelManager>.inst.GetCurSpeed());
         girl.PlayRun(SingerObject<LevelManager>.inst.GetCurSpeed());
 
-        if (DalnobexAdsMain.instance.HasReadyIcon())
+        if (AlgorAdsMain.instance.HasReadyIcon())
         {
             Extension.gameObject.SetActive(true);
         }

@@ -78,7 +78,7 @@ public class Gun : GameElement
             int rate = Random.Range(0, 100);
             if (pGame != null && foodId > 3)//>3是BUFF类食物，可随难度提高增大发射概率
             {
-                if (rate - (pGame.curLvl - 1) * ProtectedGirl.ProtectedEntry.gameSetting.incLaunchPro >= shootRate)
+                if (rate - (pGame.curLvl - 1) * ProtectedEntry.gameSetting.incLaunchPro >= shootRate)
                 {
                     return;
                 }
