@@ -42,6 +42,7 @@ public class AutoDestroyManager : SingerMonoObject<AutoDestroyManager> {
             }
         });
         if (waitToAutoDestroy.Count > 0) {
+            waitToAutoDestroy.Reverse();
             UtilsCollections.ListDoSomething(waitToAutoDestroy, (int cInd, int ind) => {
                 sec_dic.RemoveAt(cInd);
                 GameObject go = go_dic[cInd];
