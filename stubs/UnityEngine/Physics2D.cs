@@ -18,7 +18,7 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             velocity += Physics2D.gravity * gravityScale * dt;
-            transform.localPosition += (Vector3)(velocity * dt);
+            transform.position += (Vector3)(velocity * dt);
             if (angularVelocity != 0) transform.localEulerAngles += new Vector3(0, 0, angularVelocity * dt);
         }
     }
