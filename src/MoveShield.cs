@@ -156,7 +156,7 @@ public class MoveShield : MonoBehaviour {
             rightId = rightId + 1 < SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme].Count
                 ? rightId + 1
                 : 0;
-            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.None,
+            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
                 SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme][rightId]);
             _list[0].name = id2.ToString();
             if (SingerObject<SkinManager>.inst.IsUnlock(SkinClassify.SkinType.Theme,
@@ -196,7 +196,7 @@ public class MoveShield : MonoBehaviour {
         else {
             int leftId = SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[0].name));
             leftId = leftId - 1 >= 0 ? leftId - 1 : SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme].Count - 1;
-            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.None,
+            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
                 SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme][leftId]);
             _list[4].name = id2.ToString();
             if (SingerObject<SkinManager>.inst.IsUnlock(SkinClassify.SkinType.Theme,
@@ -211,7 +211,7 @@ public class MoveShield : MonoBehaviour {
 
             _list[4].gameObject.GetComponent<UISprite>().depth = -3;
             _list[4].gameObject.transform.Find("Skin").GetComponent<UISprite>().depth = -5;
-            _list[4].GetComponent<TweenPosition>().from = _list[0].localPosition;
+            _list[4].GetComponent<TweenPosition>().from = _list[4].localPosition;
             _list[4].GetComponent<TweenPosition>().to = new Vector3(Page_Skin.inst.GetX(0), _Y, 0);
             _list[4].GetComponent<TweenPosition>().PlayTween();
             for (int i = 0; i < _list.Count - 1; i++) {
