@@ -82,7 +82,7 @@ namespace UnityEngine.Video
 
         string _url = "";
         [NonSerialized] bool preparing;
-        [NonSerialized] int askedFrame;
+        [NonSerialized] int askedFrame, playedFrame;
 
         public string url
         {
@@ -104,10 +104,12 @@ namespace UnityEngine.Video
             preparing = true;
             askedFrame = Time.frameCount;
         }
-        public void Play() { isPlaying = true; }
+        // The icon videos are blank placeholders with no length: a played video ends on the next frame.
+        public void Play() { isPlaying = true; playedFrame = Time.frameCount; }
 
         void Update()
         {
+            if (isPlaying && Time.frameCount > playedFrame) isPlaying = false;
             if (!preparing || Time.frameCount <= askedFrame) return;
             preparing = false;
             isPrepared = true;
