@@ -26,8 +26,8 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#"))
+            var words = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
             {
                 continue;
             }
