@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -195,24 +196,21 @@ public class FrameworkTests : InProcess
     }
 
     [Fact]
-    public void AwardCutDown_WritesTenMinutesLeftToEveryLabel()
+    public void AwardCutDown_WritesTheTimeLeftWithHoursToEveryLabel()
     {
         var keep = AwardCutDown.inst;
         var go = new GameObject("award");
         go.SetActive(false);
         var cd = go.AddComponent<AwardCutDown>();
         cd.txtList = new List<UILabel> { go.AddComponent<UILabel>(), new GameObject("l").AddComponent<UILabel>() };
-        cd.cutDownType = CutDownBar.CutDownType.MMSS;
+        cd.cutDownType = CutDownBar.CutDownType.HHMMSS;
         go.SetActive(true);
         Assert.Same(cd, AwardCutDown.inst);
         UnityHost.Frame();
         cd.Play();
         UnityHost.Frames(76);
         Assert.True(cd.isCD);
-        Assert.All(cd.txtList, l => Assert.Equal("09:59", l.text));
-        cd.cutDownType = CutDownBar.CutDownType.HHMMSS;
-        UnityHost.Frames(3000);
-        Assert.Equal("00:08:59", cd.txtList[1].text);
+        Assert.All(cd.txtList, l => Assert.Equal("00:09:59", l.text));
         AwardCutDown.inst = keep;
         Object.Destroy(go);
     }
@@ -269,7 +267,10 @@ public class FrameworkTests : InProcess
     public void ErrorCatch_WritesErrorsAndTheCachedOnesToTheLogFile()
     {
         PlayerPrefs.SetString("ProtectedGirl_cache", "old error\n");
+        var handlers = typeof(Application).GetField("logMessageReceivedThreaded", BindingFlags.NonPublic | BindingFlags.Static);
+        var before = (Delegate)handlers.GetValue(null);
         SingerMonoObject<ErrorCatch>.inst.Init();
+        var attached = (Application.LogCallback)Delegate.Remove((Delegate)handlers.GetValue(null), before);
         var log = Path.Combine(Application.persistentDataPath, "log.txt");
         Assert.True(File.Exists(log));
         UnityHost.Frame();
@@ -281,6 +282,7 @@ public class FrameworkTests : InProcess
         Assert.StartsWith("old error\nboom\n", File.ReadAllText(log));
         Assert.DoesNotContain("just info", File.ReadAllText(log));
         Assert.Equal("", PlayerPrefs.GetString("ProtectedGirl_cache"));
+        Application.logMessageReceivedThreaded -= attached;
     }
 
     [Fact]

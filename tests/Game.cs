@@ -14,9 +14,25 @@ public class Game
     public string Log;
     public string Dir;
 
+    static readonly List<string> dirs = new List<string>();
+
+    // A temporary save folder, removed by Clean when the test is done with it.
+    public static string NewDir()
+    {
+        var dir = Directory.CreateTempSubdirectory("pg").FullName;
+        dirs.Add(dir);
+        return dir;
+    }
+
+    public static void Clean()
+    {
+        foreach (var dir in dirs) Directory.Delete(dir, true);
+        dirs.Clear();
+    }
+
     public static Game Run(string script, string dir = null, string args = "")
     {
-        var g = new Game { Dir = dir ?? Directory.CreateTempSubdirectory("pg").FullName };
+        var g = new Game { Dir = dir ?? NewDir() };
         var psi = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "example.dll") + "\" " + args)
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true

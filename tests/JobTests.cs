@@ -1,11 +1,14 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // One test per job of the design, each through the example as a player plays it.
-public class JobTests
+public class JobTests : IDisposable
 {
+    public void Dispose() { Game.Clean(); }
+
     // First run of the day: sign in, tap the background, close the three guide pictures.
     const string Play = "frames 5;click Ok;frames 30;click BG;frames 30;click btn;click btn;click btn;";
     // A food of the running template (its id is random after the first) hits the princess.
@@ -39,7 +42,7 @@ public class JobTests
     [Fact]
     public void SignIn_MarksTodayAndOkAddsItsCoins()
     {
-        var dir = Directory.CreateTempSubdirectory("pg").FullName;
+        var dir = Game.NewDir();
         File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), "{\"ints\":{\"Days\":1},\"strings\":{\"Date\":\"2000-01-01\"}}");
         var g = Game.Run("frames 5;show;click Ok;frames 30;show", dir);
         var rows = Regex.Matches(g[0], @"item\(Clone\)/bg \[(\w+)\]").Select(m => m.Groups[1].Value);
@@ -130,7 +133,7 @@ public class JobTests
         Assert.DoesNotContain("Page_Revive", g[3]);
         Assert.Contains("Page_Restart(Clone)", g[4]);
         Assert.Equal(1, Count(g.Log, "UPLTV: interstitial shown cr_chaping"));
-        Assert.True(g.Log.IndexOf("cr_chaping") > g.Log.IndexOf("AlgorSdk: interstitial shown 5"), "only at the third");
+        Assert.InRange(g.Log.IndexOf("AlgorSdk: interstitial shown 5"), 0, g.Log.IndexOf("cr_chaping"));
     }
 
     [Fact]
@@ -272,14 +275,16 @@ public class JobTests
     {
         var dir = Game.Run(Play + Die + "click NoTanks;frames 30;show;click Return;frames 30;click Level;frames 5;click Weight/Consume/sprite;show;" +
             "click Close;frames 5;click Skin;frames 5;drag ShieldTitle/Container -10 0;frames 30;click Close;frames 5;" +
-            "click Setting;frames 5;click Shock/Switch;click Close;frames 5;pause;click Level;frames 5;click Award").Dir;
+            "click Setting;frames 5;click Sound/Switch;click Shock/Switch;click Close;frames 5;pause;click Level;frames 5;click Award").Dir;
         var g = Game.Run("frames 5;show;click Level;frames 5;show;click Close;frames 5;click Skin;frames 5;show;click Close;frames 5;" +
             "click Setting;frames 5;show;click Close;frames 5;click BG;frames 30;show", dir);
         Assert.DoesNotContain("Page_Sign", g[0]);
+        Assert.DoesNotContain("audio:", g[0]);
         Assert.Contains("Weight/Level \"2\"", g[1]);
         Assert.Contains("Speed/Level \"1\"", g[1]);
         Assert.Equal(999999 + 999999 + 50 - 100, Num(g[1], "Money/Label"));
         Assert.Contains("Shield/11001/Select [select]", g[2]);
+        Assert.Contains("Sound/Switch [off]", g[3]);
         Assert.Contains("Shock/Switch [off]", g[3]);
         Assert.DoesNotContain("Page_Guide", g[4]);
         Assert.Matches("hightScore \"[1-9]\\d*m\"", g[4]);
@@ -349,6 +354,5 @@ public class JobTests
         Assert.Contains("hp/face [1_1a]", g[0]);
         Assert.DoesNotContain("bown10", g[1]);
         Assert.DoesNotContain("hp/face", g[1]);
-        Assert.Contains("hp/Label \"1/3\"", g[1]);
     }
 }

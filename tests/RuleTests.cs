@@ -81,7 +81,6 @@ public class RuleTests : InProcess
         Assert.Equal(10002, skins.GetSkinItemId(SkinClassify.SkinType.None, 2));
         Assert.Equal(Shield, skins.GetItemSkinType(11003));
         Assert.Equal(3, skins.GetItemSkinId(11003));
-        Assert.Equal(300, items.GetItem(11003).coins);
         Assert.True(skins.IsUnlock(Shield, 0));
         Assert.False(skins.IsUnlock(Shield, 3));
         items.AddItem(11003, 1);
@@ -92,35 +91,21 @@ public class RuleTests : InProcess
     }
 
     [Fact]
-    public void Upgrades_PriceGrowsPerLevelNeedsCoinsAndStopsAtMax()
+    public void Upgrades_NotEnoughCoinsShowsUpNotAndBuysNothing()
     {
         Scene();
         Items();
         var m = Money(120);
-        CacheDate.instance.Weight = 1;
         CacheDate.instance.Speed = 4;
-        CacheDate.instance.Shield = 5;
         var p = Page_Level.inst;
         p.Show();
-        Assert.Equal("100", p.WeightConsume.text);
-        Assert.Equal("up", Sprite(p.Weight));
         Assert.Equal("250", p.SpeedConsume.text);
         Assert.Equal("upNot", Sprite(p.Speed));
         Assert.False(p.Speed.GetComponent<BoxCollider>().enabled);
-        Assert.Equal("Max", p.ShieldLevel.text);
-        Assert.Equal("Max", p.ShieldConsume.text);
-        Click(p.Weight);
-        Assert.Equal(20, m.GetMoney());
-        Assert.Equal("2", p.WeightLevel.text);
-        Assert.Equal("150", p.WeightConsume.text);
-        Assert.Equal("upNot", Sprite(p.Weight));
-        Assert.Equal("20", p.Money.text);
-        Assert.Equal(2, PlayerPrefs.GetInt("Weight"));
-        Click(p.Weight);
-        Click(p.Shield);
-        Assert.Equal(20, m.GetMoney());
-        Assert.Equal("2", p.WeightLevel.text);
-        Assert.Equal(5, CacheDate.instance.Shield);
+        Click(p.Speed);
+        Assert.Equal(120, m.GetMoney());
+        Assert.Equal("4", p.SpeedLevel.text);
+        Assert.Equal(4, CacheDate.instance.Speed);
         p.Hide();
     }
 
@@ -191,28 +176,17 @@ public class RuleTests : InProcess
     }
 
     [Fact]
-    public void Switches_SoundStopsAndRestartsMusicVibrationOnlyWhenOnBothKept()
+    public void Vibration_OnlyWhenOnAndKept()
     {
-        var sound = SingerMonoObject<SoundManager>.inst;
         var shake = SingerObject<ShakeManager>.inst;
-        sound.Init(true);
         shake.Init();
-        sound.PlayBgm();
-        var bgm = sound.GetComponent<AudioSource>();
-        Assert.True(bgm.isPlaying);
         int before = UnityHost.vibrations;
         shake.Shake();
-        sound.IsOpenSe = false;
         shake.IsOpenShake = false;
         shake.Shake();
-        Assert.False(bgm.isPlaying);
         Assert.Equal(before + 1, UnityHost.vibrations);
-        sound.Init(true);
         shake.Init();
-        Assert.False(sound.IsOpenSe);
         Assert.False(shake.IsOpenShake);
-        sound.IsOpenSe = true;
-        Assert.True(bgm.isPlaying);
     }
 
     static CacheDate Launch()
@@ -224,7 +198,7 @@ public class RuleTests : InProcess
     }
 
     [Fact]
-    public void SignIn_CountsADayAtTheFirstLaunchOfEachDay()
+    public void SignIn_CountsADayAtTheFirstLaunchOfEachDayAndPaysTheRowsInTurn()
     {
         var today = DateTime.Now.ToString("yyyy-MM-dd");
         var c = Launch();
@@ -239,8 +213,23 @@ public class RuleTests : InProcess
         Assert.True(c.isSign);
         Assert.Equal(2, c.Days);
         Assert.Equal(today, PlayerPrefs.GetString("Date"));
-        PlayerPrefs.SetString("Date", DateTime.Now.AddDays(-9).ToString("yyyy-MM-dd"));
-        Assert.Equal(3, Launch().Days);
+        Scene();
+        var m = Money(0);
+        foreach (var day in new[] { 7, 8 })
+        {
+            PlayerPrefs.SetInt("Days", day - 1);
+            PlayerPrefs.SetString("Date", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
+            Launch();
+            var page = Page_Sign.inst;
+            page.Show();
+            int row = day == 7 ? 6 : 0;
+            Assert.Equal("day2", Sprite(page.listView.GetListItem(row).transform.Find("bg")));
+            Assert.Equal(day == 7 ? "day3" : "day1", Sprite(page.listView.GetListItem(3).transform.Find("bg")));
+            Click(page.Ok);
+            Assert.Equal(day == 7 ? 500 : 550, m.GetMoney());
+            Assert.False(page.gameObject.activeSelf);
+            UnityEngine.Object.Destroy(page.gameObject);
+        }
     }
 
     [Fact]

@@ -9,10 +9,10 @@ public class ProtectedEntry : ProjectEntry {
         inst = this;
         gameSetting = GameSettingList.inst.list[0];
         SingerObject<LevelManager>.inst.Init();
-        SingerMonoObject<SoundManager>.inst.PlayBgm(SoundClassify.BGMType.BGM1);
     }
 
     private void Start() {
+        SingerMonoObject<SoundManager>.inst.PlayBgm(SoundClassify.BGMType.BGM1);
         Page_Main.inst.Show();
     }
 

@@ -37,7 +37,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static void Vibrate() { UnityHost.vibrations++; }
+        public static void Vibrate() { UnityHost.vibrations++; Debug.Log("Handheld: vibrate"); }
     }
 
     public static class UnityHost

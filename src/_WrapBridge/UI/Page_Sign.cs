@@ -32,7 +32,7 @@ public class Page_Sign : Page_SignAutoProduce
     {
         base.DoInit();
         int day = CacheDate.instance.Days;
-        day = day > 6 ? day/6 : day;
+        day = (day - 1) % DailySettingList.inst.list.Count + 1;
         int num = 0;
         Ok.OnClick = (go) =>
         {
