@@ -22,6 +22,14 @@ public class JobTests : IDisposable
         return int.Parse(Regex.Match(screen, Regex.Escape(label) + " \"(\\d+)\"").Groups[1].Value);
     }
 
+    // A save folder holding coins earned in earlier games.
+    static string Saved(int coins)
+    {
+        var dir = Game.NewDir();
+        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), "{\"strings\":{\"ProtectedGirl_Moneys\":\"0:" + coins + "\"}}");
+        return dir;
+    }
+
     static int Count(string text, string part)
     {
         return Regex.Matches(text, Regex.Escape(part)).Count;
@@ -32,7 +40,7 @@ public class JobTests : IDisposable
     {
         var g = Game.Run("frames 5;show");
         Assert.Contains("UIEngine(Clone)/windows/Page_Main(Clone)/BG (button)", g[0]);
-        Assert.Contains("right_parent/Money/Label \"999999\"", g[0]);
+        Assert.Contains("right_parent/Money/Label \"0\"", g[0]);
         Assert.Contains("audio: bgm0 (loop)", g[0]);
         Assert.Contains("windows/Page_Sign(Clone)/Ok (button)", g[0]);
         Assert.Contains("AlgorSdk: Init", g.Log);
@@ -141,7 +149,7 @@ public class JobTests : IDisposable
     {
         var g = Game.Run(Play + "frames 50;" + Hit + "frames 150;collide knight food_5(Clone);frames 110;" + Hit + "frames 390;" + Hit +
             "frames 30;click NoTanks;frames 30;show;click Award;click Award;click Shield/Consume/sprite;frames 2;show;" +
-            "click Restart;frames 5;show;" + DieAgain + "click NoTanks;frames 30;show;click Return;frames 30;show");
+            "click Restart;frames 5;show;" + DieAgain + "click NoTanks;frames 30;show;click Return;frames 30;show", Saved(100));
         int best = Num(g[0], "Page_Restart(Clone)/Score");
         Assert.Equal(best, Num(g[0], "Page_Restart(Clone)/BestScore"));
         Assert.Contains("GameMoney/Label \"10\"", g[0]);
@@ -185,7 +193,7 @@ public class JobTests : IDisposable
     {
         const string w = "click Weight/Consume/sprite;";
         var g = Game.Run("frames 5;click Ok;frames 30;click Level;frames 5;show;" + w + "frames 5;show;" + w + w + w +
-            "frames 30;show;click Award;frames 60;show;click Close;frames 20;click BG;frames 30;show");
+            "frames 30;show;click Award;frames 60;show;click Close;frames 20;click BG;frames 30;show", Saved(700));
         Assert.Contains("Weight/Level \"1\"", g[0]);
         Assert.Contains("Weight/Consume \"100\"", g[0]);
         Assert.Contains("Weight/Consume/sprite [up] (button)", g[0]);
@@ -208,16 +216,16 @@ public class JobTests : IDisposable
     [Fact]
     public void Skins_BrowseByDragOrTapAndChosenSkinIsUsed()
     {
-        var g = Game.Run("frames 5;click Ok;frames 30;click Skin;frames 5;show;drag ShieldTitle/Container -10 0;frames 30;show;" +
-            "click Princess/10004;frames 30;show;click Close;frames 20;show;click Level;frames 5;show;click Close;frames 20;click BG;frames 30;show");
+        var g = Game.Run("frames 5;click Ok;frames 30;click Skin;frames 5;show;drag ShieldTitle/Container -10 0;frames 30;click ShieldTitle/Buy;show;" +
+            "click Princess/10004;frames 30;show;click PrincessTitle/Buy;click Close;frames 20;show;click Level;frames 5;show;click Close;frames 20;click BG;frames 30;show", Saved(1000));
         Assert.Contains("Shield/11000/Select [select]", g[0]);
         Assert.Contains("ShieldTitle/Select/Sprite [shield1]", g[0]);
         Assert.Contains("PrincessTitle/Select/Sprite [princess1]", g[0]);
         Assert.Contains("ShieldTitle/Select/Sprite [shield2]", g[1]);
         Assert.Contains("Shield/11001/Select [select]", g[1]);
         Assert.DoesNotContain("Shield/11000/Select", g[1]);
-        Assert.Contains("PrincessTitle/Select/Sprite [princess5]", g[2]);
-        Assert.Contains("Princess/10004/Select [select]", g[2]);
+        Assert.Contains("PrincessTitle/Buy/Label \"500\"", g[2]);
+        Assert.DoesNotContain("Princess/10004/Select", g[2]);
         Assert.Contains("girl [5_run", g[3]);
         Assert.Contains("Princess/Sprite [5_1]", g[4]);
         Assert.Contains("Shield/Sprite [1]", g[4]);
@@ -275,14 +283,14 @@ public class JobTests : IDisposable
     {
         var dir = Game.Run(Play + Die + "click NoTanks;frames 30;show;click Return;frames 30;click Level;frames 5;click Weight/Consume/sprite;show;" +
             "click Close;frames 5;click Skin;frames 5;drag ShieldTitle/Container -10 0;frames 30;click Close;frames 5;" +
-            "click Setting;frames 5;click Sound/Switch;click Shock/Switch;click Close;frames 5;pause;click Level;frames 5;click Award").Dir;
+            "click Setting;frames 5;click Sound/Switch;click Shock/Switch;click Close;frames 5;pause;click Level;frames 5;click Award", Saved(100)).Dir;
         var g = Game.Run("frames 5;show;click Level;frames 5;show;click Close;frames 5;click Skin;frames 5;show;click Close;frames 5;" +
             "click Setting;frames 5;show;click Close;frames 5;click BG;frames 30;show", dir);
         Assert.DoesNotContain("Page_Sign", g[0]);
         Assert.DoesNotContain("audio:", g[0]);
         Assert.Contains("Weight/Level \"2\"", g[1]);
         Assert.Contains("Speed/Level \"1\"", g[1]);
-        Assert.Equal(999999 + 999999 + 50 - 100, Num(g[1], "Money/Label"));
+        Assert.Equal(100 + 50 - 100, Num(g[1], "Money/Label"));
         Assert.Contains("Shield/11001/Select [select]", g[2]);
         Assert.Contains("Sound/Switch [off]", g[3]);
         Assert.Contains("Shock/Switch [off]", g[3]);
@@ -299,16 +307,13 @@ public class JobTests : IDisposable
             menu + "click Menu;" + menu + "click Menu;frames 30;pause");
         var prefs = File.ReadAllText(Path.Combine(g.Dir, "PlayerPrefs.json"));
         Assert.Contains("\"ProtectedGirl_TaskStatus\":\"1:1,2:1,3:1\"", prefs);
-        Assert.Contains("\"ProtectedGirl_TaskRecordValue\":\"1:3\"", prefs);
-        Assert.Matches("\"ProtectedGirl_Items\":\"[^\"]*10001:2", prefs);
-        Assert.Matches("\"ProtectedGirl_Items\":\"[^\"]*11001:2", prefs);
-        Assert.Matches("\"ProtectedGirl_Items\":\"[^\"]*10002:2", prefs);
-        Assert.Matches("\"ProtectedGirl_Items\":\"[^\"]*10003:1", prefs);
+        Assert.Contains("\"ProtectedGirl_TaskRecordValue\":\"0:1,1:3\"", prefs);
+        Assert.Contains("\"ProtectedGirl_Items\":\"10001:1,11001:1,10002:1\"", prefs);
         Game.Run("frames 5;click BG;frames 30;click btn_stop;frames 5;click Menu;frames 30;pause", g.Dir);
         prefs = File.ReadAllText(Path.Combine(g.Dir, "PlayerPrefs.json"));
         Assert.Contains("\"ProtectedGirl_TaskStatus\":\"1:1,2:1,3:1\"", prefs);
-        Assert.Contains("\"ProtectedGirl_TaskRecordValue\":\"1:4\"", prefs);
-        Assert.Matches("\"ProtectedGirl_Items\":\"[^\"]*10001:3", prefs);
+        Assert.Contains("\"ProtectedGirl_TaskRecordValue\":\"0:1,1:4\"", prefs);
+        Assert.Contains("\"ProtectedGirl_Items\":\"10001:1,11001:1,10002:1\"", prefs);
     }
 
     [Fact]

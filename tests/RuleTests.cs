@@ -83,8 +83,13 @@ public class RuleTests : InProcess
         Assert.Equal(3, skins.GetItemSkinId(11003));
         Assert.True(skins.IsUnlock(Shield, 0));
         Assert.False(skins.IsUnlock(Shield, 3));
+        var changed = new List<int>();
+        Action<int, int> seen = (id, n) => changed.Add(id);
+        items.OnItemCountChange += seen;
         items.AddItem(11003, 1);
         items.AddItem(11003, 1);
+        items.OnItemCountChange -= seen;
+        Assert.Equal(new[] { 11003, 11003 }, changed);
         Assert.Equal(2, items.GetItemCount(11003));
         Assert.True(skins.IsUnlock(Shield, 3));
         Assert.False(skins.IsUnlock(SkinClassify.SkinType.None, 3));
@@ -173,6 +178,9 @@ public class RuleTests : InProcess
         Assert.Equal(1, items.GetItemCount(10002));
         Assert.Equal(5, t.GetTypeValue(1));
         Assert.True(t.IsCompleted(TaskList.inst.list[2]));
+        var m = Money(0);
+        t.CompleteTask(new Task { id = 4, rewardId = 20001, rewardCount = 100 });
+        Assert.Equal(100, m.GetMoney((MoneyManager.MoneyType)1));
     }
 
     [Fact]
@@ -187,6 +195,40 @@ public class RuleTests : InProcess
         Assert.Equal(before + 1, UnityHost.vibrations);
         shake.Init();
         Assert.False(shake.IsOpenShake);
+    }
+
+    [Fact]
+    public void IconAd_PlaysWithNoPageListening()
+    {
+        var go = new GameObject("AlgorAdsMain");
+        go.SetActive(false);
+        var ads = go.AddComponent<AlgorAdsMain>();
+        ads.iconAdC = go.AddComponent<IconAdComponent>();
+        ads.iconAdC.vp = go.AddComponent<UnityEngine.Video.VideoPlayer>();
+        ads.eve = go.AddComponent<AlgorPauseEvent>();
+        var errors = new List<string>();
+        Application.LogCallback seen = (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
+        Application.logMessageReceivedThreaded += seen;
+        go.SetActive(true);
+        UnityHost.Frames(2);
+        Application.logMessageReceivedThreaded -= seen;
+        Assert.Empty(errors);
+        UnityEngine.Object.Destroy(go);
+    }
+
+    [Fact]
+    public void DynamicFood_FollowsTheGameStatusUntilDestroyed()
+    {
+        var food = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Foods/food_0")).GetComponent<FoodDynamic>();
+        food.Init();
+        var events = SingerObject<EventDispatcher>.inst;
+        food.rbody.isKinematic = true;
+        events.DispatchEvent("GameStatusChange", CKGame.GameStatus.Gaming);
+        Assert.False(food.rbody.isKinematic);
+        UnityEngine.Object.Destroy(food.gameObject);
+        food.rbody.isKinematic = true;
+        events.DispatchEvent("GameStatusChange", CKGame.GameStatus.Gaming);
+        Assert.True(food.rbody.isKinematic);
     }
 
     static CacheDate Launch()
@@ -221,6 +263,7 @@ public class RuleTests : InProcess
             PlayerPrefs.SetString("Date", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
             Launch();
             var page = Page_Sign.inst;
+            page.Show();
             page.Show();
             int row = day == 7 ? 6 : 0;
             Assert.Equal("day2", Sprite(page.listView.GetListItem(row).transform.Find("bg")));

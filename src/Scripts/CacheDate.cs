@@ -137,7 +137,7 @@ public class CacheDate : MonoBehaviour {
     }
 
     void Start() {
-        Test();
+        if (ProtectedEntry.inst.IsTest) Test();
     }
 
     void Update() {

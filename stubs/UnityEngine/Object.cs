@@ -387,6 +387,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 if (mb.on) { mb.on = false; Send(mb, "OnDisable"); }
+                if (mb.awoken) Send(mb, "OnDestroy");
                 StopCoroutines(mb);
             }
             c.destroyed = true;

@@ -20,6 +20,7 @@ namespace UnityEngine
         // No bundles ship with the game.
         public static AssetBundle LoadFromFile(string path) { return null; }
         public T LoadAsset<T>(string name) where T : Object { return null; }
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public static class Resources

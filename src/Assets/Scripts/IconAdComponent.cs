@@ -34,7 +34,7 @@ public class IconAdComponent : MonoBehaviour
         vp.prepareCompleted += _vp => {
             _vp.Play();
             isPreparing = false;
-            OnPlay(sdkObj);
+            if (OnPlay != null) OnPlay(sdkObj);
         };
         if (isAutoShow) {
             ChangePid(pid);
@@ -100,7 +100,7 @@ public class IconAdComponent : MonoBehaviour
         
         if (vp.isPrepared) {
             vp.Play();
-            OnPlay(sdkObj);
+            if (OnPlay != null) OnPlay(sdkObj);
             isPreparing = false;
         }else {
             isPreparing = true;

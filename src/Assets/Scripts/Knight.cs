@@ -32,6 +32,7 @@ public class Knight : GameElement {
         game = _game;
         pGame = _game as ProtectedGame;
         radius = this.GetComponent<CircleCollider2D>().radius;
+        Reset();
         UtilsCollections.ListDoSomething(temps, (t, ind) => {
             if (t != null) {
                 t.transform.localScale = Vector3.one * size * tempSize;
@@ -42,7 +43,6 @@ public class Knight : GameElement {
                 }
             }
         });
-        Reset();
     }
 
     private void OnGameStatusChange(object obj) {
@@ -56,6 +56,10 @@ public class Knight : GameElement {
                 rbody.velocity = velWhenStop;
                 break;
         }
+    }
+
+    private void OnDestroy() {
+        SingerObject<EventDispatcher>.inst.RemoveEvent("GameStatusChange", OnGameStatusChange);
     }
 
     public void Reset() {

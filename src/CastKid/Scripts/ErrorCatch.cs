@@ -4,6 +4,7 @@ using System.IO;
 public class ErrorCatch:SingerMonoObject<ErrorCatch>
 {
     string str;
+    object locker = new object();
     string path { get { return Application.persistentDataPath + "/log.txt"; } }
 
     public void Init() {
@@ -17,14 +18,17 @@ public class ErrorCatch:SingerMonoObject<ErrorCatch>
         str = PlayerPrefs.GetString(Application.productName + "_cache");
         Application.logMessageReceivedThreaded += (condition, stackTrace, ltype) => {
             if (ltype == LogType.Exception || ltype == LogType.Error) {
-                str += condition + "\n" + stackTrace;
-                PlayerPrefs.SetString(Application.productName + "_cache", str);
+                lock (locker) {
+                    str += condition + "\n" + stackTrace;
+                    PlayerPrefs.SetString(Application.productName + "_cache", str);
+                }
             }
             
         };
     }
 	private void Update()
 	{
+		lock (locker)
 		if(!string.IsNullOrEmpty(str)){
             File.AppendAllText(path, str);
             str = string.Empty;

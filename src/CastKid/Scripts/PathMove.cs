@@ -67,6 +67,7 @@ public class PathMove : GameElement
             }
            
             UtilsEvent.Excute(OnMoveEnd);
+            if (curList.Count == 0) return;
         }
         if (isEasyMode) {
             MoveEasyLogic();

@@ -33,7 +33,9 @@ public class AssetsManager : SingerObject<AssetsManager>{
 	private T LoadAb<T>(string path) where T: Object{
 		var ab = AssetBundle.LoadFromFile (Application.persistentDataPath+"/"+"resources/"+path);
 		if (ab != null) {
-			return ab.LoadAsset<T>(Path.GetFileName(path));
+			var asset = ab.LoadAsset<T>(Path.GetFileName(path));
+			ab.Unload(false);
+			return asset;
 		}
 		return null;
 	}

@@ -83,12 +83,12 @@ public class ItemManager : SingerObject<ItemManager> {
 	public void AddItem(int id,int count){
 		if (itemCounts.ContainsKey(id)) {
 			itemCounts [id] = itemCounts [id] + count;
-			//发送数量变化的事件
-			UtilsEvent.Excute (OnItemCountChange, id, count);
-			SingerObject<EventDispatcher>.inst.DispatchEvent (EventKey.OnItemCountChange,new int[]{id,count});
 		} else {
 			itemCounts[id]=count;
 		}
+		//发送数量变化的事件
+		UtilsEvent.Excute (OnItemCountChange, id, count);
+		SingerObject<EventDispatcher>.inst.DispatchEvent (EventKey.OnItemCountChange,new int[]{id,count});
 	}
 
 	//使用道具

@@ -64,7 +64,7 @@ public class TaskManager : SingerObject<TaskManager> {
 		SingerObject<EventDispatcher>.inst.DispatchEvent(EventKey.NotifyTaskComplete,t);
 		if (SingerObject<ItemManager>.inst.IsMoney (t.rewardId)) {
 			//玩家获得金币
-			SingerObject<MoneyManager>.inst.AddMoney (t.rewardCount, (MoneyManager.MoneyType)(t.rewardCount - (int)ItemManager.ItemType.Skin));
+			SingerObject<MoneyManager>.inst.AddMoney (t.rewardCount, (MoneyManager.MoneyType)(t.rewardId - (int)ItemManager.ItemType.Skin));
 		} else {
 			SingerObject<ItemManager>.inst.AddItem (t.rewardId, t.rewardCount);
 		}

@@ -131,7 +131,7 @@ public class FingerController : GameElement
     }
 
 
-    public Vector2 BoxSpace(Vector2 v2)
+    public Vector3 BoxSpace(Vector3 v2)
     {
         if (v2.x < -SW / 2)
             v2.x = -SW / 2;

@@ -24,6 +24,7 @@ public class FoodDynamic : FoodBase
     Vector3 vel;
     Vector3 velWhenStop;
     float angularWhenStop;
+    System.Action<object> onStatusChange;
 
     protected override void Reset()
     {
@@ -37,7 +38,7 @@ public class FoodDynamic : FoodBase
     {
         rotate = new Vector3(0, 0, rotationSpeed * 0.02f);
         _unTouchMaxYspeed = unTouchMaxYspeed * unTouchMaxYspeedRate;
-        SingerObject<EventDispatcher>.inst.AddEvent("GameStatusChange", (obj) =>
+        SingerObject<EventDispatcher>.inst.AddEvent("GameStatusChange", onStatusChange = (obj) =>
         {
             var status = (CKGame.GameStatus)obj;
             switch (status)
@@ -59,6 +60,11 @@ public class FoodDynamic : FoodBase
                     break;
             }
         });
+    }
+
+    void OnDestroy()
+    {
+        SingerObject<EventDispatcher>.inst.RemoveEvent("GameStatusChange", onStatusChange);
     }
 
     public void BeCollider()

@@ -181,7 +181,7 @@ public class Window : MonoBehaviour
         panels.Sort(delegate (UIPanel a, UIPanel b) {
             if (a == null || b == null)
             {
-                return -1;
+                return a == b ? 0 : a == null ? -1 : 1;
             }
             if (a.depth > b.depth)
             {
@@ -265,6 +265,7 @@ public class Window : MonoBehaviour
                 panels.Add(p);
             }
         });
+        SortPanels();
     }
 
     /// <summary>
