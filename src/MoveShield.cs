@@ -126,17 +126,17 @@ public class MoveShield : MonoBehaviour {
             }
 
             Page_Skin.inst.ShieldSelect.SetActive(true);
-            int skinId1 = SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[2].name));
+            int current = SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[2].name));
             Page_Skin.inst.ShieldSelect.transform.Find("Sprite").GetComponent<UISprite>()
-                .SetSprite("shield" + (skinId1 + 1));
+                .SetSprite("shield" + (current + 1));
             Page_Skin.inst.ShieldSelect.transform.Find("Sprite").GetComponent<UISprite>().MakePixelPerfect();
             Page_Skin.inst.ShieldBuy.gameObject.SetActive(false);
         }
     }
 
-    public void ClickMove(Transform transform) {
+    public void ClickMove(Transform item) {
         if (!Page_Skin.inst._isMove) {
-            int index = _list.IndexOf(transform);
+            int index = _list.IndexOf(item);
             if (index == 1) {
                 Page_Skin.inst._left = false;
                 Page_Skin.inst._isMove = true;
@@ -156,9 +156,9 @@ public class MoveShield : MonoBehaviour {
             rightId = rightId + 1 < SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme].Count
                 ? rightId + 1
                 : 0;
-            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
+            int skin = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
                 SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme][rightId]);
-            _list[0].name = id2.ToString();
+            _list[0].name = skin.ToString();
             if (SingerObject<SkinManager>.inst.IsUnlock(SkinClassify.SkinType.Theme,
                     SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[0].name)))) {
                 _list[0].gameObject.transform.Find("Skin").GetComponent<UISprite>().SetSprite(rightId.ToString());
@@ -196,9 +196,9 @@ public class MoveShield : MonoBehaviour {
         else {
             int leftId = SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[0].name));
             leftId = leftId - 1 >= 0 ? leftId - 1 : SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme].Count - 1;
-            int id2 = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
+            int skin = SingerObject<SkinManager>.inst.GetSkinItemId(SkinClassify.SkinType.Theme,
                 SingerObject<SkinManager>.inst.skins[SkinClassify.SkinType.Theme][leftId]);
-            _list[4].name = id2.ToString();
+            _list[4].name = skin.ToString();
             if (SingerObject<SkinManager>.inst.IsUnlock(SkinClassify.SkinType.Theme,
                     SingerObject<SkinManager>.inst.GetItemSkinId(int.Parse(_list[4].name)))) {
                 _list[4].gameObject.transform.Find("Skin").GetComponent<UISprite>().SetSprite(leftId.ToString());
@@ -265,8 +265,7 @@ public class MoveShield : MonoBehaviour {
             _list[2].Find("Select").gameObject.SetActive(false);
             Page_Skin.inst.ShieldSelect.SetActive(false);
             Page_Skin.inst.ShieldBuy.gameObject.SetActive(true);
-            var Item = SingerObject<ItemManager>.inst.GetItem(int.Parse(_list[2].name));
-            int coins = Item.coins;
+            int coins = SingerObject<ItemManager>.inst.GetItem(int.Parse(_list[2].name)).coins;
             Page_Skin.inst.ShieldLabel.SetText(coins);
             if (SingerObject<MoneyManager>.inst.IsEnoughMoney(coins, MoneyManager.MoneyType.Money1)) {
                 Page_Skin.inst.ShieldBuy.enabled = true;

@@ -24,8 +24,8 @@ public class LevelManager : SingerObject<LevelManager> {
     }
 
     public bool UpgradeLevel(LevelType lvlType) {
-        var weightData = UpgradeSettingList.inst.list[(int) lvlType];
-        var curMoney = weightData.coins + GetLevel(lvlType) * weightData.incCoins;
+        var setting = UpgradeSettingList.inst.list[(int) lvlType];
+        var curMoney = setting.coins + GetLevel(lvlType) * setting.incCoins;
         if (SingerObject<MoneyManager>.inst.UseMoney(curMoney, MoneyManager.MoneyType.Money1)) {
             lvls[(int) lvlType]++;
             SingerObject<EventDispatcher>.inst.DispatchEvent("UpgradeLevel", lvlType);

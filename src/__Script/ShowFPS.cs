@@ -8,20 +8,20 @@ public class ShowFPS :SingerMonoObject<ShowFPS> {
 	private int _frames = 0;
 	private float _fps;
 	private float curTime;
-	private GUIStyle bb;
+	private GUIStyle style;
 
 	void Awake () {
-		bb = new GUIStyle();
-		bb.normal.background = null;   
-		bb.normal.textColor = new Color(1.0f,0.0f,0.0f);
-		bb.fontSize = 40;
+		style = new GUIStyle();
+		style.normal.background = null;   
+		style.normal.textColor = new Color(1.0f,0.0f,0.0f);
+		style.fontSize = 40;
 		_frames=0;
 		curTime = 0;
 	}
 
 	void OnGUI ()
 	{
-		GUI.Label(new Rect(100,100, 200, 200),"FPS:"+_fps, bb);
+		GUI.Label(new Rect(100,100, 200, 200),"FPS:"+_fps, style);
 	}
 	// Update is called once per frame
 	void Update ()

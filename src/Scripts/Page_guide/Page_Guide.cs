@@ -10,8 +10,8 @@ public class Page_Guide : Page_GuideAutoProduce {
     public static Page_Guide inst {
         get {
             if(_inst == null) {
-                GameObject v1 = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
-                _inst = v1.AddComponent<Page_Guide>();
+                GameObject root = SingerObject<AssetsManager>.inst.Load<GameObject>(UIPath, true);
+                _inst = root.AddComponent<Page_Guide>();
             }
             return _inst;
         }

@@ -17,14 +17,14 @@ public class SkinManager : SingerObject<SkinManager> {
 				curSkins.Add(0);
 			}
 		}
-		int skinId = (int)ItemManager.ItemType.Normal;
+		int baseId = (int)ItemManager.ItemType.Normal;
 		//分类皮肤
 		UtilsCollections.ListDoSomething<int> (ids, delegate(int id, int ind) {
 			SkinClassify.SkinType type = GetItemSkinType(id);
 			if(!skins.ContainsKey(type)){
 				skins[type]=new List<int>();
 			}
-			skins[type].Add(id%(skinId/10));
+			skins[type].Add(id%(baseId/10));
 		});
 	}
 
@@ -43,8 +43,8 @@ public class SkinManager : SingerObject<SkinManager> {
 
 	//根绝皮肤类型和Id，获取道具Id
 	public int GetSkinItemId(SkinClassify.SkinType type,int id){
-		int skinId = (int)ItemManager.ItemType.Normal;
-		return skinId + skinId / 10*(int)type + id;
+		int baseId = (int)ItemManager.ItemType.Normal;
+		return baseId + baseId / 10*(int)type + id;
 	}
 
 	//根据道具id，获取皮肤类型

@@ -97,11 +97,11 @@ public class MovePrincess : MonoBehaviour
         }
     }
 
-    public void ClickMove(Transform transform)
+    public void ClickMove(Transform item)
     {
         if (!Page_Skin.inst._isMove)
         {
-            int index = _list.IndexOf(transform);
+            int index = _list.IndexOf(item);
             if (index == 1)//点击左边公主，列表内所有元素往右移动一位
             {
                 Page_Skin.inst._left = false;
@@ -221,18 +221,18 @@ public class MovePrincess : MonoBehaviour
             //回位 解决滑动过程中出现UI遮盖的问题
             _list[0].gameObject.GetComponent<UISprite>().depth = 3;
             _list[0].gameObject.transform.Find("Skin").GetComponent<UISprite>().depth = 5;
-            Transform transform = _list[0];
+            Transform item = _list[0];
             _list.RemoveAt(0);
-            _list.Add(transform);
+            _list.Add(item);
         }
         else
         {
             //回位 解决滑动过程中出现UI遮盖的问题
             _list[4].gameObject.GetComponent<UISprite>().depth = 3;
             _list[4].gameObject.transform.Find("Skin").GetComponent<UISprite>().depth = 5;
-            Transform transform = _list[4];
+            Transform item = _list[4];
             _list.RemoveAt(4);
-            _list.Insert(0, transform);
+            _list.Insert(0, item);
         }
 
         Page_Skin.inst._isMove = false;

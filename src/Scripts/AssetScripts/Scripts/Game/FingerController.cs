@@ -131,16 +131,16 @@ public class FingerController : GameElement
     }
 
 
-    public Vector3 BoxSpace(Vector3 v2)
+    public Vector3 BoxSpace(Vector3 pos)
     {
-        if (v2.x < -SW / 2)
-            v2.x = -SW / 2;
-        else if (v2.x > SW / 2)
-            v2.x = SW / 2;
-        if(v2.y< -SH / 2)
-            v2.y = -SH / 2;
-        else if(v2.y>SH / 2)
-            v2.y = SH / 2;
-        return v2;
+        if (pos.x < -SW / 2)
+            pos.x = -SW / 2;
+        else if (pos.x > SW / 2)
+            pos.x = SW / 2;
+        if(pos.y< -SH / 2)
+            pos.y = -SH / 2;
+        else if(pos.y>SH / 2)
+            pos.y = SH / 2;
+        return pos;
     }
 }
