@@ -6,7 +6,6 @@ public class LevelManager : SingerObject<LevelManager> {
     public List<int> lvls;
 
     public void Init() {
-        var setting = UpgradeSettingList.inst;
         lvls = UtilsTableData.GetIntListFromCache(Application.productName + "_lvls");
         while (lvls.Count < (int) LevelType.Max) lvls.Add(0);
     }
@@ -36,8 +35,7 @@ public class LevelManager : SingerObject<LevelManager> {
 
     public float GetCurSpeed() {
         var speedSet = UpgradeSettingList.inst.list[1];
-        var speed = speedSet.initialValue + SingerObject<LevelManager>.inst.GetLevel(LevelManager.LevelType.Speed) * speedSet.incValue;
-        return speed;
+        return speedSet.initialValue + SingerObject<LevelManager>.inst.GetLevel(LevelManager.LevelType.Speed) * speedSet.incValue;
     }
 
     public void Save() {

@@ -31,8 +31,7 @@ public class ProtectedGame : CKGame {
     /// </summary>
     public int lvlHurt {
         get {
-            var hurt = (curLvl - 1) / ProtectedEntry.gameSetting.LVCount * ProtectedEntry.gameSetting.incDamageValue;
-            return hurt;
+            return (curLvl - 1) / ProtectedEntry.gameSetting.LVCount * ProtectedEntry.gameSetting.incDamageValue;
         }
     }
 

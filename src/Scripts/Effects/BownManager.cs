@@ -17,8 +17,8 @@ public class BownManager : SingerObject<BownManager> {
 		if (!ids.Contains (id)) {
 			ids.Add (id);
 		}
-		var tmp = GetSource (id);
-		var go = SingerMonoObject<GameObjectPoolManager>.inst.GetGameObjectFromPool (tmp,"bown"+id);
+		var source = GetSource (id);
+		var go = SingerMonoObject<GameObjectPoolManager>.inst.GetGameObjectFromPool (source,"bown"+id);
 		if (go==null) {
 			Debug.LogError("没有对应ID的爆炸效果");
 		} else {
@@ -46,7 +46,6 @@ public class BownManager : SingerObject<BownManager> {
 	}
 
 	private GameObject GetSource(int id){
-		var tmp =SingerObject<AssetsManager>.inst.Load<GameObject>(path+id, false);
-		return tmp;
+		return SingerObject<AssetsManager>.inst.Load<GameObject>(path+id, false);
 	}
 }

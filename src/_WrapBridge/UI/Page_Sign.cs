@@ -49,7 +49,6 @@ public class Page_Sign : Page_SignAutoProduce
         listView.OnDisplayItemEvent = (it, obj) =>
         {
             num = listView.GetItemIndex(it) + 1;
-            int money = UtilsObjectTransform.TransformObj<object, int>(obj);
             SetSprite(it.GetCustomObj<UISprite>("bg"), day == num ? "day2" : day > num ? "day3" : "day1");
             SetSprite(it.GetCustomObj<UISprite>("day"), num.ToString());
         };

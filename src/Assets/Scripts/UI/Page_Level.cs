@@ -41,7 +41,7 @@ public class Page_Level : Page_LevelAutoProduce {
         {
             if (CacheDate.instance .Weight <weightSetting.lVLimits )
             {
-                if (ProtectedEntry.inst.IsTest||SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Weight- (int)weightSetting.initialValue) * weightSetting.incCoins + weightSetting.coins, global::MoneyManager.MoneyType.Money1))
+                if (ProtectedEntry.inst.IsTest||SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Weight- (int)weightSetting.initialValue) * weightSetting.incCoins + weightSetting.coins, MoneyManager.MoneyType.Money1))
                 {
                     CacheDate.instance.WeightUp();
                     LevelEffect.instance.Play();
@@ -54,7 +54,7 @@ public class Page_Level : Page_LevelAutoProduce {
         {
             if (CacheDate.instance.Speed  < speedSetting.lVLimits)
             {
-                if (ProtectedEntry.inst.IsTest||SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Speed- (int)speedSetting.initialValue) * speedSetting.incCoins + speedSetting.coins, global::MoneyManager.MoneyType.Money1))
+                if (ProtectedEntry.inst.IsTest||SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Speed- (int)speedSetting.initialValue) * speedSetting.incCoins + speedSetting.coins, MoneyManager.MoneyType.Money1))
                 {
                     CacheDate.instance.SpeedUp();
                     LevelEffect.instance.Play();
@@ -67,7 +67,7 @@ public class Page_Level : Page_LevelAutoProduce {
         {
             if (CacheDate.instance.Shield < shieldSetting.lVLimits)
             {
-                if (ProtectedEntry.inst.IsTest|| SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Shield- (int)shieldSetting.initialValue) * shieldSetting.incCoins + shieldSetting.coins, global::MoneyManager.MoneyType.Money1))
+                if (ProtectedEntry.inst.IsTest|| SingerObject<MoneyManager>.inst.UseMoney((CacheDate.instance.Shield- (int)shieldSetting.initialValue) * shieldSetting.incCoins + shieldSetting.coins, MoneyManager.MoneyType.Money1))
                 {
                     
                     CacheDate.instance.ShieldUp();
@@ -98,10 +98,10 @@ public class Page_Level : Page_LevelAutoProduce {
 
         SetSprite(PrincessSprite,(SingerObject<SkinManager>.inst.GetItemSkinId(CacheDate .instance .PrincessSkin)+1).ToString()+"_1");
         SetSprite(ShieldSprite, SingerObject<SkinManager>.inst.GetItemSkinId(CacheDate.instance.ShieldSkin)+"");
-        SetText(Money.GetComponentInChildren<UILabel>(), SingerObject<MoneyManager>.inst.GetMoney(global::MoneyManager.MoneyType.Money1));
+        SetText(Money.GetComponentInChildren<UILabel>(), SingerObject<MoneyManager>.inst.GetMoney(MoneyManager.MoneyType.Money1));
         if (CacheDate.instance.Weight <weightSetting.lVLimits)
         {
-            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Weight - (int)weightSetting.initialValue) * weightSetting.incCoins + weightSetting.coins, global::MoneyManager.MoneyType.Money1))
+            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Weight - (int)weightSetting.initialValue) * weightSetting.incCoins + weightSetting.coins, MoneyManager.MoneyType.Money1))
             {
                 SetSprite(Weight.gameObject.GetComponent<UISprite>(),"up");
                 Weight.gameObject.GetComponent<BoxCollider>().enabled =true;
@@ -130,7 +130,7 @@ public class Page_Level : Page_LevelAutoProduce {
         }
         if (CacheDate.instance.Speed <speedSetting.lVLimits)
         {
-            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Speed - (int)speedSetting.initialValue) * speedSetting.incCoins + speedSetting.coins, global::MoneyManager.MoneyType.Money1))
+            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Speed - (int)speedSetting.initialValue) * speedSetting.incCoins + speedSetting.coins, MoneyManager.MoneyType.Money1))
             {
                 SetSprite(Speed.gameObject.GetComponent<UISprite>(), "up");
                 Speed.gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -158,7 +158,7 @@ public class Page_Level : Page_LevelAutoProduce {
         }
         if (CacheDate.instance.Shield <shieldSetting.lVLimits)
         {
-            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Shield - (int)shieldSetting.initialValue) * shieldSetting.incCoins + shieldSetting.coins, global::MoneyManager.MoneyType.Money1))
+            if (SingerObject<MoneyManager>.inst.IsEnoughMoney((CacheDate.instance.Shield - (int)shieldSetting.initialValue) * shieldSetting.incCoins + shieldSetting.coins, MoneyManager.MoneyType.Money1))
             {
                 SetSprite(Shield.gameObject.GetComponent<UISprite>(), "up");
                 Shield.gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -193,7 +193,7 @@ public class Page_Level : Page_LevelAutoProduce {
     }
     public void CallBack()
     {
-        SingerObject<MoneyManager>.inst.AddMoney(50,global::MoneyManager.MoneyType.Money1);
+        SingerObject<MoneyManager>.inst.AddMoney(50,MoneyManager.MoneyType.Money1);
         DoShow();
     }
     public override void DoPauseKey()

@@ -115,9 +115,9 @@ public class Page_Main : Page_MainAutoProduce {
 	}
 	
 
-    void OnMoneyChange(global::MoneyManager.MoneyType mt, int value)
+    void OnMoneyChange(MoneyManager.MoneyType mt, int value)
     {
-        SetText(Money, SingerObject<MoneyManager>.inst.GetMoney(global::MoneyManager.MoneyType.Money1));
+        SetText(Money, SingerObject<MoneyManager>.inst.GetMoney(MoneyManager.MoneyType.Money1));
     }
 
 	protected override void DoShow()
@@ -127,7 +127,7 @@ public class Page_Main : Page_MainAutoProduce {
 
         UplTV_Main.instance.HideBannerAds();
 
-        SetText(Money , SingerObject<MoneyManager>.inst.GetMoney(global::MoneyManager.MoneyType.Money1));
+        SetText(Money , SingerObject<MoneyManager>.inst.GetMoney(MoneyManager.MoneyType.Money1));
         
 
         if (CacheDate.instance.isSign)

@@ -64,11 +64,7 @@ public class Gun : GameElement
         isShootting = false;
         //开启star时候会把其加入对象池，结束战斗的时候收回食物
         //手动再收一次，防止键值变化之后，对象池无法回收
-        bool isReturnPool = true;
-        if (isReturnPool)
-        {
-            SingerMonoObject<GameObjectPoolManager>.inst.ReturnGameObjectPool(gameObject, "gun");
-        }
+        SingerMonoObject<GameObjectPoolManager>.inst.ReturnGameObjectPool(gameObject, "gun");
     }
 
     public void StartShoot()

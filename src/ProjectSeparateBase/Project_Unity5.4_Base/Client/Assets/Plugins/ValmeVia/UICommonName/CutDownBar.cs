@@ -15,18 +15,17 @@ public class CutDownBar : CutDown
 
         if(txt != null)
         {
-            var temp = (int)curSecond + 1;
-            string str = null;
+            var sec = (int)curSecond + 1;
             switch (cutDownType)
             {
                 case CutDownType.HHMMSS:
-                    txt.text = UtilsTime.GetHHMMSSString(temp);
+                    txt.text = UtilsTime.GetHHMMSSString(sec);
                     break;
                 case CutDownType.MMSS:
-                    txt.text = UtilsTime.GetMMSSString(temp);
+                    txt.text = UtilsTime.GetMMSSString(sec);
                     break;
                 default:
-                    txt.text = "" + (int)(temp);
+                    txt.text = "" + sec;
                     break;
             }
         }
