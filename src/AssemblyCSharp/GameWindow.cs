@@ -37,9 +37,9 @@ public class GameWindow : GameWindowAutoProduce
 
     protected override void DoInit()
     {
-        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + 7);
-        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + 4);
-        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + 6);
+        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + (int)SoundClassify.SeType.HitFood);
+        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + (int)SoundClassify.SeType.Buff);
+        SingerObject<SoundManagerExtends>.inst.ReloadSound(string.Empty + (int)SoundClassify.SeType.Money);
         base.DoInit();
         ball_effAni = ball_eff.gameObject.GetComponent<UISpriteAnimation>();
         tipEffManager = new BownManager();

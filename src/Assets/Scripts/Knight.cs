@@ -152,7 +152,7 @@ public class Knight : GameElement {
             }
             col.rigidbody.AddForceAtPosition(dir, col.contacts[0].point);
             if (needSe) {
-                SingerObject<SoundManagerExtends>.inst.PlaySound("" + 7, 1);
+                SingerObject<SoundManagerExtends>.inst.PlaySound("" + (int)SoundClassify.SeType.HitFood, 1);
             }
             return true;
         }

@@ -64,7 +64,7 @@ public class CKGame : MonoBehaviour {
 			UtilsEvent.Excute (OnStart);
 			SendStatistics(AnalyticsManager.AnalyticsType.GameTimes,1);
 			//通知判断任务是否完成（尝试游戏任务）
-			SingerObject<TaskManager>.inst.NotifyCheckCanComplete(1,SingerObject<TaskManager>.inst.GetTypeValue(1)+1);
+			SingerObject<TaskManager>.inst.NotifyCheckCanComplete((int)TaskManagerDriver.TaskType.GameTimes,SingerObject<TaskManager>.inst.GetTypeValue((int)TaskManagerDriver.TaskType.GameTimes)+1);
 		}
 	}
 

@@ -18,7 +18,7 @@ public class ItemManager : SingerObject<ItemManager> {
 	private Dictionary<int ,int > itemCounts=new Dictionary<int, int> ();
 
 	public bool IsNormalItem(int id){
-		return id <= 10000;
+		return id <= (int)ItemType.Normal;
 	}
 
 	public bool IsSkin(int id){

@@ -17,7 +17,7 @@ public class LoginManager :SingerObject<LoginManager>{
 		if (Check ()) {
 			prevTimeStr=nowStr;
 			//是否第一日登陆
-			SingerObject<TaskManager>.inst.NotifyCheckCanComplete (0, SingerObject<TaskManager>.inst.GetTypeValue (0) + 1);
+			SingerObject<TaskManager>.inst.NotifyCheckCanComplete ((int)TaskManagerDriver.TaskType.LoginDay, SingerObject<TaskManager>.inst.GetTypeValue ((int)TaskManagerDriver.TaskType.LoginDay) + 1);
 			Save ();
 		}
 	}

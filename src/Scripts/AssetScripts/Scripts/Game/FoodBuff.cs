@@ -27,15 +27,15 @@ public class FoodBuff : FoodDynamic
                 {
                     girl.ReplayHp();
                 }
-                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + 4, 1f);
+                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + (int)SoundClassify.SeType.Buff, 1f);
                 break;
             case BuffType.Protected:
                 cGame.buffManager.AddBuff(buffType);
-                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + 4, 1f);
+                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + (int)SoundClassify.SeType.Buff, 1f);
                 break;
             case BuffType.Money:
                 GameWindow.inst.PlayMoneyTween(transform.localPosition, hurt);
-                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + 6, 1f);
+                SingerObject<SoundManagerExtends>.inst.PlaySound(string.Empty + (int)SoundClassify.SeType.Money, 1f);
                 break;
         }
         

@@ -65,7 +65,7 @@ public class FoodProductManager : MonoBehaviour
             models = modelList.models;
             if (_game != null)
             {
-                if (models.Count >= FoodSpriteDepth)
+                if (models.Count > buffModelIndex)
                 {
                     buffModel = models[buffModelIndex];
                     models.RemoveAt(buffModelIndex);
