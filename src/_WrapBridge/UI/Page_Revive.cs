@@ -26,7 +26,7 @@ public class Page_Revive : Page_ReviveAutoProduce
         }
     }
     #endregion
-    int CountDown;
+    int RestartCount;
     protected override void DoInit()
     {
         base.DoInit();
@@ -39,11 +39,11 @@ public class Page_Revive : Page_ReviveAutoProduce
         };
         NoTanks.OnClick = (go) =>
         {
-            CountDown++;
-            if (CountDown >= 3)
+            RestartCount++;
+            if (RestartCount >= 3)
             {
                 UplTV_Main.instance.ShowIntersitialAds("cr_chaping");
-                CountDown = 0;
+                RestartCount = 0;
             }
             Page_Restart.inst.Show();
             SingerObject<WindowTransformManager>.inst.PlayTransform(Page_Restart.inst, () =>
@@ -57,11 +57,11 @@ public class Page_Revive : Page_ReviveAutoProduce
     {
         if (isActiveAndEnabled)
         {
-            CountDown++;
-            if (CountDown >= 3)
+            RestartCount++;
+            if (RestartCount >= 3)
             {
                 UplTV_Main.instance.ShowIntersitialAds("cr_chaping");
-                CountDown = 0;
+                RestartCount = 0;
             }
             Page_Restart.inst.Show();
             SingerObject<WindowTransformManager>.inst.PlayTransform(Page_Restart.inst, () =>

@@ -49,7 +49,7 @@ public class ProjectEntry : MonoBehaviour
         if (IsTest)
         {
             SingerMonoObject<ErrorCatch>.inst.Init();
-            var ff = SingerMonoObject<ShowFPS>.inst;
+            var fps = SingerMonoObject<ShowFPS>.inst;
         }
         DoInit();
     }
