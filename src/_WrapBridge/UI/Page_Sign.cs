@@ -33,7 +33,6 @@ public class Page_Sign : Page_SignAutoProduce
         base.DoInit();
         int day = CacheDate.instance.Days;
         day = (day - 1) % DailySettingList.inst.list.Count + 1;
-        int num = 0;
         Ok.OnClick = (go) =>
         {
             SingerObject<MoneyManager>.inst.AddMoney(DailySettingList.inst.list[day - 1].value, MoneyManager.MoneyType.Money1);
@@ -48,7 +47,7 @@ public class Page_Sign : Page_SignAutoProduce
         };
         listView.OnDisplayItemEvent = (it, obj) =>
         {
-            num = listView.GetItemIndex(it) + 1;
+            int num = listView.GetItemIndex(it) + 1;
             SetSprite(it.GetCustomObj<UISprite>("bg"), day == num ? "day2" : day > num ? "day3" : "day1");
             SetSprite(it.GetCustomObj<UISprite>("day"), num.ToString());
         };
