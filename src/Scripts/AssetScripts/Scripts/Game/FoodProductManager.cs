@@ -4,7 +4,6 @@ using System;
 
 public class FoodProductManager : MonoBehaviour
 {
-    public const int FoodSpriteDepth = 10;
 
     public FoodModel buffModel;
     private const int buffModelIndex = 9;
